@@ -26,7 +26,7 @@ public class FenroRoSettings
 	public string StoreUrl = "https://play.google.com/store/apps/details?id=com.example.jolly";
 	public static FenroRoSettings instance {
 		get {
-			if (_instance == null) {_instance = new FenroRoSettings();}
+			if (_instance == null) {(_instance = new FenroRoSettings()).Init();}
 			return _instance;
 		}
 	}

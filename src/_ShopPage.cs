@@ -69,7 +69,7 @@ public class _ShopPage : MonoBehaviour {
 		for (int i = 0; i < DataList_Inapp.Count; i++) {
 			
 			if (GetstrTypeInappkey(DataList_Inapp[i]._keyInapp) == InappType.one) {
-		        InAppPurchaseAndroidManager.AddProduct (DataList_Inapp[i]._keyInapp, AndroidPurchaseType.NonConsumable);
+		        InAppPurchaseAndroidManager.AddProduct (DataList_Inapp[i]._keyInapp, AndroidPurchaseType.Non_Consumable);
 			} else {
 				 InAppPurchaseAndroidManager.AddProduct (DataList_Inapp[i]._keyInapp, AndroidPurchaseType.Consumable);
 			}

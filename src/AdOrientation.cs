@@ -1,0 +1,1 @@
+public enum AdOrientation { Horizontal, Vertical }

@@ -1,0 +1,1 @@
+public enum AndroidPurchaseType { Consumable, Non_Consumable }

@@ -1,0 +1,1 @@
+public enum BoxType { block, lost, random, normal }

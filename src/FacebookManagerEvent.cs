@@ -1,0 +1,1 @@
+public enum FacebookManagerEvent { Login, Share, UpdateScore, FriendScores }

@@ -1,0 +1,1 @@
+public enum InappType { one, many }

@@ -1,0 +1,1 @@
+public enum ItemType { Null, Coin, Live, SuperGumpany, Armor, BallKicky, Boom, win }

@@ -1,0 +1,1 @@
+public enum MoveMatType { x, y }

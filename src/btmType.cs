@@ -1,0 +1,1 @@
+public enum btmType { can, cannot, full }

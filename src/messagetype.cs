@@ -1,0 +1,1 @@
+public enum messagetype { highscore, live, checkpoint, mission }

@@ -1,0 +1,1 @@
+public enum missiontype { easy, normal, hard }
