@@ -47,28 +47,23 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void consume (string sku)
 	{
-		GooglePurchaseTemplate p = inventory.GetPurchaseDetails (sku);
-		if (p != null) {
-			inventory.purchases.Remove (p);
-		}
-		BillingResult r = p != null ? new BillingResult (0, "Consumed", p) : new BillingResult (8, "Item not owned", new GooglePurchaseTemplate { SKU = sku, state = GooglePurchaseState.CANCELED });
-		Engine.Later (() => ActionProductConsumed (r));
+		GooglePurchaseTemplate p = new GooglePurchaseTemplate { SKU = sku, state = GooglePurchaseState.CANCELED };
+		Engine.Later (() => ActionProductConsumed (new BillingResult (8, "Item not owned", p)));
 	}
 }
 
 public class AndroidInventory
 {
 	public List<GoogleProductTemplate> products = new List<GoogleProductTemplate> ();
-	public List<GooglePurchaseTemplate> purchases = new List<GooglePurchaseTemplate> ();
 
 	public bool IsProductPurchased (string sku)
 	{
-		return GetPurchaseDetails (sku) != null;
+		return false;
 	}
 
 	public GooglePurchaseTemplate GetPurchaseDetails (string sku)
 	{
-		return purchases.Find (p => p.SKU == sku);
+		return null;
 	}
 }
 
