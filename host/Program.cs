@@ -42,6 +42,7 @@ public static class Host
 		PlayerPrefs.Open (prefsFile);
 		Scenes.Register ();
 		Engine.LoadScene (scene);
+		Engine.Run (0.5f);
 	}
 
 	/// <summary>Runs one typed command; false when the user quits.</summary>

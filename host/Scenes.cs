@@ -192,8 +192,9 @@ public static class Scenes
 		snd.closeBgm_Image = new Texture { name = "bgm_off" };
 		bc.ClickBtm = snd._list._sound_Sfx_click;
 
-		UIGAME ui = GameUI (bc);
-		Obj ("Facebook").AddComponent<FB_instan> ().FBP = ui.GetComponentInChildren<FB_BarBeat_point> ();
+		FB_BarBeat_point beat;
+		UIGAME ui = GameUI (bc, out beat);
+		Obj ("Facebook").AddComponent<FB_instan> ().FBP = beat;
 
 		mission._OnFisnishMission = On (ui, "missionFinishBar");
 		state._CountShowRate = 5;
@@ -342,7 +343,7 @@ public static class Scenes
 		return tile;
 	}
 
-	static UIGAME GameUI (btm_click bc)
+	static UIGAME GameUI (btm_click bc, out FB_BarBeat_point fbp)
 	{
 		GameObject root = Obj ("GameUI");
 		UIGAME ui = root.AddComponent<UIGAME> ();
@@ -382,7 +383,7 @@ public static class Scenes
 		Inactive (play);
 
 		GameObject beat = Obj ("FriendBeat", root);
-		FB_BarBeat_point fbp = beat.AddComponent<FB_BarBeat_point> ();
+		fbp = beat.AddComponent<FB_BarBeat_point> ();
 		fbp.Beat_Bar = Bar ("BeatBar", "friend");
 		fbp._postgen = beat.transform;
 		fbp._isDeslastobj = true;
