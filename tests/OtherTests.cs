@@ -1,0 +1,125 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 19-21: scenery, the calls kept for other code, the inventory example.</summary>
+public class OtherTests
+{
+	static int Count (string text, string part)
+	{
+		return Regex.Matches (text, Regex.Escape (part)).Count;
+	}
+
+	static int PlayPages ()
+	{
+		Transform pages = OpenPage_.op.transform;
+		return Enumerable.Range (0, pages.childCount).Count (i => pages.GetChild (i).name == "GamePlay(Clone)");
+	}
+
+	[Fact]
+	public void Job19_TilesRecycledSkyScrollsCameraSized ()
+	{
+		using (Play p = new Play ()) {
+			p.Launch (1, 3);
+			Assert.Equal (15f * (1 + 1920f / 1080f), manager.mg.View.GetComponent<Camera> ().orthographicSize, 3);
+			Material sky = p.Find ("Sky").GetComponent<MatreralMoveSet_> ().Materials_;
+			for (int i = 0; i < 40; i++) {
+				float before = sky.offsets ["_MainTex"].y;
+				Engine.Frame ();
+				Vector2 now = sky.offsets ["_MainTex"];
+				Assert.Equal ((before + 2f / 30f) % 1f, now.y, 3);
+				Assert.Equal (0f, now.x);
+			}
+			Transform bg = manager.mg.BM.transform;
+			GameObject first = p.Find ("BackgroundTile");
+			for (int i = 0; i < 21; i++) {
+				p.Do ("b");
+			}
+			Assert.True (first == null);
+			float[] tiles = Enumerable.Range (0, bg.childCount).Select (bg.GetChild)
+				.Where (t => t.GetComponent<Background_Moving> () != null).Select (t => t.position.y).ToArray ();
+			Assert.Equal (4, tiles.Length);
+			for (int i = 1; i < tiles.Length; i++) {
+				Assert.Equal (20f, tiles [i] - tiles [i - 1], 2);
+			}
+			p.NoExceptions ();
+		}
+	}
+
+	[Fact]
+	public void Job20_CallsForOtherCode ()
+	{
+		using (Play p = new Play ()) {
+			p.Launch (1, 3);
+			// Analytics: sessions start on first use and Flurry's ends with the scene.
+			Assert.NotNull (Analytics.instance);
+			Assert.Contains ("GoogleAnalyticsV3: session started", p.Out);
+			Assert.Contains ("FlurryAgent: session started", p.Out);
+			// SoundManager plays the click effect from Resources.
+			SoundManager.ClickEffect ();
+			Assert.EndsWith ("Sound: clickEffect\n", p.Out);
+			// A pushed message reaches the game's listeners.
+			List<string> messages = new List<string> ();
+			NotificationManager.PushNotificationMessageLoaded += messages.Add;
+			GoogleCloudMessageService.ActionCouldMessageLoaded ("Come back!");
+			Assert.Equal (new[] { "Come back!" }, messages);
+			// The play page is copied once however often it is asked for.
+			OpenPage_.op.OpenPlayPage ();
+			OpenPage_.op.OpenPlayPage ();
+			Engine.Frame ();
+			Assert.Equal (1, PlayPages ());
+			OpenPage_.op.ClosePlayPage ();
+			Engine.Frame ();
+			Assert.Equal (0, PlayPages ());
+			// iOS store: products load, a purchase fails unpaid, a paid answer (raised as the store would) succeeds.
+			List<string> store = new List<string> ();
+			InAppPurchaseiOSManager.AddProduct ("token_10");
+			InAppPurchaseiOSManager.instance.LoadStore (() => store.Add ("loaded"), () => store.Add ("not loaded"));
+			p.Do ("wait 0.1");
+			Assert.Contains ("10 Tokens", InAppPurchaseiOSManager.products.Select (x => x.title));
+			InAppPurchaseiOSManager.instance.BuyProduct ("token_10", r => store.Add ("paid " + r.productIdentifier), r => store.Add ("failed " + r.productIdentifier));
+			p.Do ("wait 0.1");
+			IOSInAppPurchaseManager.instance.OnTransactionComplete (new IOSStoreKitResponse { productIdentifier = "token_10", state = InAppPurchaseState.Purchased });
+			Assert.Equal (new[] { "loaded", "failed token_10", "paid token_10" }, store);
+			Assert.Contains ("Message: Store Kit Response - product token_10 state: Failed", p.Out);
+			// bpTimer runs the method once after the time, then goes.
+			bpTimeCooldownReturn timer = bpTimer.GameTime.CoolDown (1, new EventDelegate (btm_click.bc, "Btm_onShop"));
+			p.Do ("wait 0.9");
+			Assert.Contains ("page StartPage", p.Show ());
+			p.Do ("wait 0.3");
+			Assert.Contains ("page ShopPage", p.Show ());
+			Assert.True (timer == null);
+			// mover: an arc of 1 s from (0,0) to (10,0) at 45 degrees, highest (2.5) half-way, then the callback once.
+			GameObject ball = new GameObject ("ball");
+			mover m = ball.AddComponent<mover> ();
+			m.autostart = m.autosnep = true;
+			m.myVector_ = new Vector3 (10, 0, 0);
+			m.g = 20;
+			m.radius = 135;
+			m._OnTimeOut = new EventDelegate (btm_click.bc, "Btm_onPause");
+			p.Do ("wait 0.5");
+			Assert.Equal (5f, ball.transform.position.x, 1);
+			Assert.Equal (2.5f, ball.transform.position.y, 1);
+			p.Do ("wait 1");
+			Assert.Equal (new Vector3 (10, 0, 0), ball.transform.position);
+			Assert.Equal (1, Count (p.Out, "PageType:PausePage"));
+			p.Do ("click _uibtm_home");
+			Assert.Contains ("FlurryAgent: session ended", p.Out);
+			p.NoExceptions ();
+		}
+	}
+
+	[Fact]
+	public void Job21_InventoryEquipsAtStartAndAtRandom ()
+	{
+		using (Play p = new Play ()) {
+			p.Launch (3, 1);
+			Assert.Contains ("label SlotWeapon: Sword\nlabel SlotShield: Shield\nlabel SlotBody: \n", p.Show ());
+			p.Do ("click EquipRandom", "click EquipRandom");
+			Assert.Contains ("label SlotWeapon: Sword\nlabel SlotShield: Shield\nlabel SlotBody: Body Armour\n", p.Show ());
+			p.NoExceptions ();
+		}
+	}
+}
