@@ -117,7 +117,7 @@ public static class Host
 				s.AppendLine ("button " + o.name + (button.isEnabled ? "" : " (disabled)"));
 			}
 			if (texture != null && texture.mainTexture != null) {
-				s.AppendLine ("texture " + o.name + ": " + texture.mainTexture.name);
+				s.AppendLine ("texture " + o.name + ": " + texture.mainTexture.name + (texture.fillAmount < 1 ? " " + (int)(texture.fillAmount * 100) + "%" : ""));
 			}
 			if (mesh != null) {
 				s.AppendLine ("text " + o.name + ": " + Plain (mesh.text));
@@ -153,6 +153,19 @@ public static class Host
 			}
 			s.AppendLine ();
 		}
+		s.Append ("scenery: camera size " + manager.mg.View.GetComponent<Camera> ().orthographicSize.ToString ("0.0", CultureInfo.InvariantCulture));
+		Vector2 sky;
+		if (Engine.Find ("Sky").GetComponent<MatreralMoveSet_> ().Materials_.offsets.TryGetValue ("_MainTex", out sky)) {
+			s.Append (", sky offset " + sky.y.ToString ("0.00", CultureInfo.InvariantCulture));
+		}
+		s.Append (", tiles at y");
+		Transform bg = manager.mg.BM.transform;
+		for (int i = 0; i < bg.childCount; i++) {
+			if (bg.GetChild (i).GetComponent<Background_Moving> () != null) {
+				s.Append (" " + bg.GetChild (i).position.y.ToString ("0.0", CultureInfo.InvariantCulture));
+			}
+		}
+		s.AppendLine ();
 	}
 
 	static string Plain (string text)

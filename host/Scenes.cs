@@ -328,6 +328,7 @@ public static class Scenes
 		sky.MoveMatType_ = MoveMatType.y;
 		sky.Materials_ = new Material { name = "sky" };
 		sky.move = true;
+		sky.speed = 0.1f;
 		return bm;
 	}
 
@@ -357,6 +358,7 @@ public static class Scenes
 		ui.TokenBar = tokenBar.transform;
 		ui.Token_point = Label (tokenBar, "Token_point");
 		ui.TokenBar_Runtime = Add<UITexture> (tokenBar, "TokenBar_Runtime");
+		ui.TokenBar_Runtime.mainTexture = new Texture { name = "countdown" };
 		ui.MissionTranFinish_ = Obj ("MissionTranFinish", root).transform;
 		ui.Prefabs_MissionTranFinish_ = Bar ("MessageBar", "message");
 		ui.messageImage = Textures ("highscore", "live", "checkpoint", "mission");
