@@ -84,10 +84,13 @@ public class Play : IDisposable
 			}
 		}
 		foreach (Type t in types) {
-			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (!f.IsLiteral && !f.IsInitOnly) {
-					f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-				}
+			FieldInfo[] state = t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.Where (f => !f.IsLiteral && !f.IsInitOnly).ToArray ();
+			if (state.Length == 0) {
+				continue;
+			}
+			foreach (FieldInfo f in state) {
+				f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
 			}
 			if (t.TypeInitializer != null) {
 				DynamicMethod rerun = new DynamicMethod ("rerun", null, Type.EmptyTypes, t.Module, true);
