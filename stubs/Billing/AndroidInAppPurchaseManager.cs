@@ -47,23 +47,28 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void consume (string sku)
 	{
-		GooglePurchaseTemplate p = new GooglePurchaseTemplate { SKU = sku, state = GooglePurchaseState.CANCELED };
-		Engine.Later (() => ActionProductConsumed (new BillingResult (8, "Item not owned", p)));
+		GooglePurchaseTemplate p = inventory.GetPurchaseDetails (sku);
+		if (p != null) {
+			inventory.purchases.Remove (p);
+		}
+		BillingResult r = p != null ? new BillingResult (0, "Consumed", p) : new BillingResult (8, "Item not owned", new GooglePurchaseTemplate { SKU = sku, state = GooglePurchaseState.CANCELED });
+		Engine.Later (() => ActionProductConsumed (r));
 	}
 }
 
 public class AndroidInventory
 {
 	public List<GoogleProductTemplate> products = new List<GoogleProductTemplate> ();
+	public List<GooglePurchaseTemplate> purchases = new List<GooglePurchaseTemplate> ();
 
 	public bool IsProductPurchased (string sku)
 	{
-		return false;
+		return GetPurchaseDetails (sku) != null;
 	}
 
 	public GooglePurchaseTemplate GetPurchaseDetails (string sku)
 	{
-		return null;
+		return purchases.Find (p => p.SKU == sku);
 	}
 }
 
