@@ -161,4 +161,53 @@ public class PagesTests
 			p.NoExceptions ();
 		}
 	}
+
+	[Theory]
+	[InlineData (2, 0, ",\"removeads\":\"1\"", 0)]
+	[InlineData (0, 4, ",\"review\":\"1\"", 0)]
+	[InlineData (2, 4, "", 1)]
+	public void DeadEvent_RemovedAdsAndGivenReviewAreNotShownAndAnAdDeathPutsOffTheReview (int deaths, int plays, string prefs, int ads)
+	{
+		using (Play p = new Play ()) {
+			Run (p, 4, prefs);
+			GameState_.DeadCount = deaths;
+			GameState_.PlayCount = plays;
+			Assert.Contains ("page DeadPage", EndRun (p));
+			Assert.Equal (ads, Count (p, Interstitial));
+			Assert.Equal ((deaths + 1) % 3, GameState_.DeadCount);
+			p.NoExceptions ();
+		}
+	}
+
+	[Theory]
+	[InlineData (null, true)]
+	[InlineData (-1, true)]
+	[InlineData (60, false)]
+	public void DeadPage_BonusShowsOnlyOnceTheKeptDateHasPassed (int? minutes, bool shown)
+	{
+		using (Play p = new Play ()) {
+			Run (p, 4, minutes == null ? "" : ",\"datekeep\":\"" + DateTime.Now.AddMinutes (minutes.Value) + "\"");
+			Assert.Equal (shown, EndRun (p).Contains ("button _uibtm_bonus"));
+		}
+	}
+
+	[Fact]
+	public void Upgrade_CostsFollowTheLevelAndStopAtTheMaximum ()
+	{
+		using (Play p = new Play ()) {
+			File.WriteAllText (p.Prefs, "{\"fristtime\":\"1\",\"First\":\"1\",\"shop_token\":\"12\",\"shop_point_lv\":\"9\",\"shop_changeBlockbox_lv\":\"5\"}");
+			p.Launch (1, 4).Do ("click _uibtm_menu");
+			string before = p.Show ();
+			Assert.Contains ("Points per star: 10\nlabel text_tokenuse: 10 Token\nbutton up\ntexture up: can", before);
+			Assert.Contains ("Lucky box chance: 25%\nlabel text_tokenuse: 6 Token\nbutton up\ntexture up: can", before);
+			p.Do ("click up 1", "click up 1", "click up 2");
+			string after = p.Show ();
+			Assert.Contains ("Points per star: 11\nlabel text_tokenuse: Maximum Level\nbutton up (disabled)\ntexture up: full", after);
+			Assert.Contains ("Lucky box chance: 25%\nlabel text_tokenuse: 6 Token\nbutton up (disabled)\ntexture up: cannot", after);
+			Assert.Equal (2, _data_character.token);
+			Assert.Equal (10, PlayerPrefs.GetInt ("shop_point_lv"));
+			Assert.Equal (5, PlayerPrefs.GetInt ("shop_changeBlockbox_lv"));
+			p.NoExceptions ();
+		}
+	}
 }

@@ -40,4 +40,65 @@ public class ShopTests
 			p.NoExceptions ();
 		}
 	}
+
+	[Fact]
+	public void StoreLoading_ReopenedShopListsEachProductOnceWithoutBlocking ()
+	{
+		using (Play p = new Play ()) {
+			OpenShop (p).Do ("click btn_close", "click _uibtm_shop");
+			Assert.Equal (5, Regex.Matches (p.Show (), "button buy").Count);
+			Assert.Null (p.Find ("MarkNotClickAll"));
+			Assert.Equal (1, Regex.Matches (p.Out, "Setup successful").Count);
+			p.NoExceptions ();
+		}
+	}
+
+	[Fact]
+	public void Purchase_PaidCoinPackAddsItsTokens ()
+	{
+		using (Play p = new Play ()) {
+			OpenShop (p);
+			Buy (1);
+			AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (0, "Purchased", Purchase ("token_10", GooglePurchaseState.PURCHASED)));
+			AndroidInAppPurchaseManager.ActionProductConsumed (new BillingResult (0, "Consumed", Purchase ("token_10", GooglePurchaseState.PURCHASED)));
+			p.Do ("wait 1");
+			Assert.Equal (15, _data_character.token);
+			Assert.Equal (15, PlayerPrefs.GetInt ("shop_token"));
+			Assert.Null (p.Find ("MarkNotClickAll"));
+			p.NoExceptions ();
+		}
+	}
+
+	[Theory]
+	[InlineData (3, "removeads", 0, "Purchased", "allchar", 0)]
+	[InlineData (5, "removeads_allchar", 7, "Item Already Owned", "allchar", 1)]
+	public void Purchase_PaidOrOwnedNoAdsPackRemovesTheBanner (int product, string sku, int response, string message, string other, int otherValue)
+	{
+		using (Play p = new Play ()) {
+			OpenShop (p);
+			int hidden = Regex.Matches (p.Out, "hidden").Count;
+			Buy (product);
+			AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (response, message, Purchase (sku, GooglePurchaseState.PURCHASED)));
+			p.Do ("wait 1");
+			Assert.Equal (1, PlayerPrefs.GetInt ("removeads"));
+			Assert.Equal (otherValue, PlayerPrefs.GetInt (other));
+			Assert.Equal (hidden + 1, Regex.Matches (p.Out, "hidden").Count);
+			Assert.False (Engine.Find ("buy", product).GetComponent<UIButton> ().isEnabled);
+			p.NoExceptions ();
+		}
+	}
+
+	[Fact]
+	public void Purchase_RefundedCoinPackAddsNothing ()
+	{
+		using (Play p = new Play ()) {
+			OpenShop (p);
+			Buy (1);
+			AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (0, "Purchased", Purchase ("token_10", GooglePurchaseState.REFUNDED)));
+			AndroidInAppPurchaseManager.ActionProductConsumed (new BillingResult (0, "Consumed", Purchase ("token_10", GooglePurchaseState.REFUNDED)));
+			p.Do ("wait 1");
+			Assert.Equal (5, _data_character.token);
+			p.NoExceptions ();
+		}
+	}
 }
