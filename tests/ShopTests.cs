@@ -21,6 +21,19 @@ public class ShopTests
 		return new GooglePurchaseTemplate { SKU = sku, state = state };
 	}
 
+	/// <summary>The store's paid answers, raised by the test itself before the stand-in's own unpaid one comes.</summary>
+	static void Paid (string sku, GooglePurchaseState state, bool consumable)
+	{
+		GooglePurchaseTemplate purchase = Purchase (sku, state);
+		if (!consumable) {
+			AndroidInAppPurchaseManager.instance.inventory.purchases.Add (purchase);
+		}
+		AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (0, "Purchased", purchase));
+		if (consumable) {
+			AndroidInAppPurchaseManager.ActionProductConsumed (new BillingResult (0, "Consumed", purchase));
+		}
+	}
+
 	[Fact]
 	public void Job14_ShopListsTheStoreProductsAndBuyingAnswersUnpaid ()
 	{
@@ -59,8 +72,7 @@ public class ShopTests
 		using (Play p = new Play ()) {
 			OpenShop (p);
 			Buy (1);
-			AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (0, "Purchased", Purchase ("token_10", GooglePurchaseState.PURCHASED)));
-			AndroidInAppPurchaseManager.ActionProductConsumed (new BillingResult (0, "Consumed", Purchase ("token_10", GooglePurchaseState.PURCHASED)));
+			Paid ("token_10", GooglePurchaseState.PURCHASED, true);
 			p.Do ("wait 1");
 			Assert.Equal (15, _data_character.token);
 			Assert.Equal (15, PlayerPrefs.GetInt ("shop_token"));
@@ -70,15 +82,19 @@ public class ShopTests
 	}
 
 	[Theory]
-	[InlineData (3, "removeads", 0, "Purchased", "allchar", 0)]
-	[InlineData (5, "removeads_allchar", 7, "Item Already Owned", "allchar", 1)]
-	public void Purchase_PaidOrOwnedNoAdsPackRemovesTheBanner (int product, string sku, int response, string message, string other, int otherValue)
+	[InlineData (3, "removeads", false, "allchar", 0)]
+	[InlineData (5, "removeads_allchar", true, "allchar", 1)]
+	public void Purchase_PaidOrOwnedNoAdsPackRemovesTheBanner (int product, string sku, bool owned, string other, int otherValue)
 	{
 		using (Play p = new Play ()) {
 			OpenShop (p);
 			int hidden = Regex.Matches (p.Out, "hidden").Count;
 			Buy (product);
-			AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (response, message, Purchase (sku, GooglePurchaseState.PURCHASED)));
+			if (owned) {
+				AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (7, "Item Already Owned", Purchase (sku, GooglePurchaseState.PURCHASED)));
+			} else {
+				Paid (sku, GooglePurchaseState.PURCHASED, false);
+			}
 			p.Do ("wait 1");
 			Assert.Equal (1, PlayerPrefs.GetInt ("removeads"));
 			Assert.Equal (otherValue, PlayerPrefs.GetInt (other));
@@ -94,8 +110,7 @@ public class ShopTests
 		using (Play p = new Play ()) {
 			OpenShop (p);
 			Buy (1);
-			AndroidInAppPurchaseManager.ActionProductPurchased (new BillingResult (0, "Purchased", Purchase ("token_10", GooglePurchaseState.REFUNDED)));
-			AndroidInAppPurchaseManager.ActionProductConsumed (new BillingResult (0, "Consumed", Purchase ("token_10", GooglePurchaseState.REFUNDED)));
+			Paid ("token_10", GooglePurchaseState.REFUNDED, true);
 			p.Do ("wait 1");
 			Assert.Equal (5, _data_character.token);
 			p.NoExceptions ();
