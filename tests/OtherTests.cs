@@ -18,32 +18,32 @@ public class OtherTests
 		return Enumerable.Range (0, pages.childCount).Count (i => pages.GetChild (i).name == "GamePlay(Clone)");
 	}
 
+	/// <summary>The numbers of the screen's scenery line: camera size, sky offset, then the tiles' heights.</summary>
+	static float[] Scenery (Play p)
+	{
+		string line = p.Show ().Split ('\n').Single (l => l.StartsWith ("scenery:"));
+		return Regex.Matches (line, "-?\\d+\\.\\d+").Select (m => float.Parse (m.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray ();
+	}
+
 	[Fact]
 	public void Job19_TilesRecycledSkyScrollsCameraSized ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);
-			Assert.Equal (15f * (1 + 1920f / 1080f), manager.mg.View.GetComponent<Camera> ().orthographicSize, 3);
-			Material sky = p.Find ("Sky").GetComponent<MatreralMoveSet_> ().Materials_;
-			for (int i = 0; i < 40; i++) {
-				float before = sky.offsets ["_MainTex"].y;
-				Engine.Frame ();
-				Vector2 now = sky.offsets ["_MainTex"];
-				Assert.Equal ((before + 2f / 30f) % 1f, now.y, 3);
-				Assert.Equal (0f, now.x);
-			}
-			Transform bg = manager.mg.BM.transform;
-			GameObject first = p.Find ("BackgroundTile");
+			float[] start = Scenery (p);
+			Assert.Equal (new[] { 41.7f, 0, 20, 40, 60 }, start.Where ((v, i) => i != 1));
+			// The sky scrolls at its speed and wraps at 1.
+			float speed = p.Find ("Sky").GetComponent<MatreralMoveSet_> ().speed;
+			p.Do ("wait 3");
+			Assert.Equal (start [1] + 3 * speed, Scenery (p) [1], 2);
+			p.Do ("wait " + (1 / speed));
+			Assert.Equal (start [1] + 3 * speed, Scenery (p) [1], 2);
+			// Pressed on, the tiles move down; the lowest, past the bottom, gives way to a new one on top.
 			for (int i = 0; i < 21; i++) {
 				p.Do ("b");
 			}
-			Assert.True (first == null);
-			float[] tiles = Enumerable.Range (0, bg.childCount).Select (bg.GetChild)
-				.Where (t => t.GetComponent<Background_Moving> () != null).Select (t => t.position.y).ToArray ();
-			Assert.Equal (4, tiles.Length);
-			for (int i = 1; i < tiles.Length; i++) {
-				Assert.Equal (20f, tiles [i] - tiles [i - 1], 2);
-			}
+			float[] tiles = Scenery (p).Skip (2).ToArray ();
+			Assert.Equal (new[] { 9.5f, 29.5f, 49.5f, 69.5f }, tiles);
 			p.NoExceptions ();
 		}
 	}
