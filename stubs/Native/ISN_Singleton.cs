@@ -1,18 +1,6 @@
-// Stand-in for the iOS plug-ins' singleton base: the first access makes the component on its own
-// object, kept across scene loads.
+// Stand-in for the iOS plug-ins' singleton base: made and kept as the Android plug-ins' one is.
 using UnityEngine;
 
-public abstract class ISN_Singleton<T> : MonoBehaviour where T : MonoBehaviour
+public abstract class ISN_Singleton<T> : SA_Singleton<T> where T : MonoBehaviour
 {
-	static T made;
-
-	public static T instance {
-		get {
-			if (made == null) {
-				made = new GameObject (typeof(T).Name).AddComponent<T> ();
-				DontDestroyOnLoad (made);
-			}
-			return made;
-		}
-	}
 }
