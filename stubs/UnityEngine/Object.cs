@@ -197,11 +197,6 @@ namespace UnityEngine
 			return go.GetComponent<T> ();
 		}
 
-		public Component GetComponent (Type type)
-		{
-			return go.GetComponent (type);
-		}
-
 		public Rigidbody2D rigidbody2D { get { return go.rigidbody2D; } }
 
 		public Collider2D collider2D { get { return go.collider2D; } }
@@ -252,11 +247,6 @@ namespace UnityEngine
 		public void StopCoroutine (IEnumerator routine)
 		{
 			Engine.StopCoroutines (this, c => c.routine == routine);
-		}
-
-		public void StopAllCoroutines ()
-		{
-			Engine.StopCoroutines (this, c => true);
 		}
 
 		public static void print (object message)
