@@ -10,9 +10,7 @@ public class PagesTests
 	/// <summary>Launches scene 1 on a saved game holding these prefs, and starts a run past the mission board.</summary>
 	internal static Play Run (Play p, int seed = 4, string prefs = "")
 	{
-		File.WriteAllText (p.Prefs, "{\"fristtime\":\"1\"" + prefs + "}");
-		p.Launch (1, seed);
-		return p.Do ("click _uibtm_start", "click _uibtm_resume");
+		return RunTests.Run (p, seed, "{\"fristtime\":\"1\"" + prefs + "}");
 	}
 
 	/// <summary>Jumps into a missing lane, or onto a plain box that drops under the character, until it dies.</summary>
