@@ -11,6 +11,7 @@ public class API : MonoBehaviour {
         get {
             if (_api == null) {
                 GameObject go = new GameObject();                
+                DontDestroyOnLoad(go);
                 _api = go.AddComponent<API>();
             }
             return _api;

@@ -90,7 +90,7 @@ public class Controller : MonoBehaviour {
     public void StartArmor()
     {
         StopCoroutine("_Armor");
-        StartCoroutine(_Armor());
+        StartCoroutine("_Armor");
     }
     IEnumerator _Armor()
     {
@@ -259,6 +259,7 @@ public class Controller : MonoBehaviour {
             }
 
             Vector3 target = Vector3.zero;
+            bool isSuper = DirMove == DiractionMove.Super;
             if (DirMove == DiractionMove.Super)
             {
                 target = TargetMover.Center;
@@ -282,7 +283,7 @@ public class Controller : MonoBehaviour {
             manager.mg._Effect(manager.mg.effect_jump, Ctr.gameObject.transform.position);
 
             float time = 2.5f;
-            if (DirMove == DiractionMove.Super)
+            if (isSuper)
             {
                 time = 0.1f;
             }

@@ -71,12 +71,13 @@ public class FB_BarBeat_point : MonoBehaviour {
 				}
 		friendsposts.transform.GetChild(0).gameObject.GetComponent<UILabel>().text=FB_instan._fbDatalist[index].name;
 		string url =FB_instan._fbDatalist[index].image_profile;
+		GameObject post = friendsposts;
 		WWW www = new WWW (url);
 		yield return www;
 		// stop in case we left this level
-		if(friendsposts!=null)
+		if(post!=null && www.error==null)
 		{
-			friendsposts.transform.GetChild(1).gameObject.GetComponent<UITexture>().mainTexture = www.texture;
+			post.transform.GetChild(1).gameObject.GetComponent<UITexture>().mainTexture = www.texture;
 		}
 	}
 }

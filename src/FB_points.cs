@@ -42,6 +42,14 @@ public class FB_instan :MonoBehaviour{
 		}
 
 	}
+	void OnDestroy(){
+		FacebookManager.didLogin -= didLogin;
+		FacebookManager.didFailToLogin -= didFailToLogin;
+		FacebookManager.didFailToUpdateScore -= didFailToUpdateScore;
+		FacebookManager.didUpdateScore -= didUpdateScore;
+		FacebookManager.didFailToGetFriendScores -= didFailToGetFriendScores;
+		FacebookManager.didGetFriendScores -= didGetFriendScores;
+	}
 	public void init(Transform btmFB){
 		this.btmLoginFb = btmFB;	
 		
@@ -55,6 +63,8 @@ public class FB_instan :MonoBehaviour{
 	
 	public void clickLoginGetFriend(){
 		FacebookManager.setGamePermission();
+		FacebookManager.didLogin -= didLogin;
+		FacebookManager.didFailToLogin -= didFailToLogin;
 		FacebookManager.didLogin += didLogin;
 		FacebookManager.didFailToLogin += didFailToLogin;
 		FacebookManager.Login();
@@ -68,6 +78,8 @@ public class FB_instan :MonoBehaviour{
 			// Input stays blocked until didUpdateScore or didFailToUpdateScore runs.
 			OpenPage_.op.NotClickAll(true);
 			FacebookManager.setGamePermission();
+			FacebookManager.didFailToUpdateScore -= didFailToUpdateScore;
+			FacebookManager.didUpdateScore -= didUpdateScore;
 			FacebookManager.didFailToUpdateScore += didFailToUpdateScore;
 			FacebookManager.didUpdateScore += didUpdateScore;
 			FacebookManager.UpdateScore(value);
@@ -77,6 +89,8 @@ public class FB_instan :MonoBehaviour{
 	public void GetFriendScores (){	
 		OpenPage_.op.NotClickAll(true);
 		FacebookManager.setGamePermission();		
+		FacebookManager.didFailToGetFriendScores -= didFailToGetFriendScores;
+		FacebookManager.didGetFriendScores -= didGetFriendScores;
 		FacebookManager.didFailToGetFriendScores += didFailToGetFriendScores;
 		FacebookManager.didGetFriendScores += didGetFriendScores;
 		FacebookManager.GetFriendScores ();

@@ -105,9 +105,8 @@ public class GameState_ : MonoBehaviour {
 			Debug.Log("ShowChartboost:");
 			OpenPage_.op.OpenPage(PageType.DeadPage);
 		} 
-		// The check is equality, not >=, so the prompt fires only when PlayCount hits
-		// CountShowRate on a death with no ad page.
-		if(!isOpen&& PlayCount ==CountShowRate && PlayerPrefs.GetInt("review")==0){
+		// The prompt fires on the first death with no ad page once PlayCount reaches CountShowRate.
+		if(!isOpen&& PlayCount >=CountShowRate && PlayerPrefs.GetInt("review")==0){
 			PlayCount=0;
 			OpenPage_.op.OpenPage(PageType.ReviewPage);
 			isOpen=true;

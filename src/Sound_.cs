@@ -78,15 +78,30 @@ public class Sound_ : MonoBehaviour
         }
     }
     /// <summary>
-    /// s is assigned only in the continue branch of PlayBGM.
+    /// s is assigned only in the continue branch of PlayBGM; without it the local Bgm source is
+    /// muted, and unmuted back to the BGM switch.
     /// </summary>
     public void muteBGsound()
     {
-        s.BGMVolume = 0;
+        if (isUseSoundBGM_Continue)
+        {
+            s.BGMVolume = 0;
+        }
+        else
+        {
+            Bgm.mute = true;
+        }
     }
     public void UnmuteBGsound()
     {
-        s.BGMVolume = defSound;
+        if (isUseSoundBGM_Continue)
+        {
+            s.BGMVolume = defSound;
+        }
+        else
+        {
+            Bgm.mute = !isPlaySoundBGM;
+        }
     }
 
     void Start()

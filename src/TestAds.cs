@@ -25,6 +25,20 @@ public class TestAds : MonoBehaviour
 
 	}
 	
+	void OnDestroy ()
+	{
+		Advertising.didComplete -= this.didComplete;
+		Advertising.didFailToLoad -= this.didFailToLoad;
+		Advertising.didClose -= this.didClose;
+
+		FacebookManager.didLogin -= didLogin;
+		FacebookManager.didFailToLogin -= didFailToLogin;
+		FacebookManager.didShare -= didShare;
+		FacebookManager.didFailToShare -= didFailToShare;
+		RateUs.didRate -= didRate;
+		RateUs.didCancel -= didCancel;
+	}
+
 	// Update is called once per frame
 	void Update ()
 	{
@@ -83,6 +97,8 @@ public class TestAds : MonoBehaviour
 
 		if(GUILayout.Button("RateUs"))
 		{
+			RateUs.didRate -= didRate;
+			RateUs.didCancel -= didCancel;
 			RateUs.didRate += didRate;
 			RateUs.didCancel += didCancel;
 			RateUs.Show (); 

@@ -223,7 +223,7 @@ public class UIGAME : MonoBehaviour {
             OpenPage_.op.page.GetComponent<_DeadPage>()._uibtm_replay.gameObject.SetActive(isshow);
             OpenPage_.op.page.GetComponent<_DeadPage>()._uibtm_home.gameObject.SetActive(isshow);
         }
-        if (isshow)
+        if (isshow && OpenPage_.op.page.GetComponent<_DeadPage>() != null)
         {
             iTween.ScaleFrom(OpenPage_.op.page.GetComponent<_DeadPage>()._uibtm_replay.gameObject, Vector3.zero, 0.4f);
             iTween.ScaleFrom(OpenPage_.op.page.GetComponent<_DeadPage>()._uibtm_home.gameObject, Vector3.zero, 0.4f);

@@ -12,7 +12,7 @@ public class _UpgradePage : MonoBehaviour {
 	public void initz() {
 		
 		TextAsset txt = (TextAsset)Resources.Load ("upgradelist");
-		string[] lines = txt.text.Split('\n');
+		string[] lines = txt.text.TrimEnd('\r', '\n').Split('\n');
 		Debug.Log(txt.text);
 		
 		for (int i = 0; i < lines.Length; i++) {

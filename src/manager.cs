@@ -77,7 +77,7 @@ public class manager : MonoBehaviour
 
 			if (Random.Range (0, 100) < con_Block_Lost_Lv2) {
 				int j = Random.Range (0, 3);
-				if (st.stateObj [j].gameObject != null) {
+				if (st.stateObj [j].gameObject != null && CanClick [j]) {
 					st.stateObj [j].gameObject.SetActive (false);
 					CountCanClick--;
 				}
@@ -274,7 +274,7 @@ public class manager : MonoBehaviour
 		mission_.Event_Keeper (MISSION_Keeper.getReborn);
 		Ctr._anim.GetComponent<TweenRotation> ().enabled = false;
 		Ctr._anim.Play ("idle");
-		mg.Ctr._anim.gameObject.transform.rotation = new Quaternion (0, 0, 0, 0);
+		mg.Ctr._anim.gameObject.transform.rotation = Quaternion.identity;
 		mg.Ctr.JumpFinish ();
 		mg.Ctr.gameObject.GetComponent<CircleCollider2D> ().enabled = false;
 		mg.Ctr.gameObject.rigidbody2D.gravityScale = 0;

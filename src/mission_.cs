@@ -63,7 +63,7 @@ public class mission_ : MonoBehaviour
 		MissionDataList.Clear ();
 		TextAsset t = (TextAsset)Resources.Load ("mission");
 
-		string[] tt = t.text.Split ('\n');
+		string[] tt = t.text.TrimEnd ('\r', '\n').Split ('\n');
 
 		for (int i = 0; i < tt.Length; i++) {
 

@@ -45,6 +45,7 @@ public class mover : MonoBehaviour
 
     public void Start_now()
     {
+        start = true;
         _Execute = false;
         time_ = 0;
         PostionStart.x = gameObject.transform.position.x;
@@ -58,8 +59,8 @@ public class mover : MonoBehaviour
         Sy = myVector_.y - gameObject.transform.position.y;
         // radius is used as an angle in degrees: radius 135 gives Ang 45.
         Ang = 180 - radius;
-        // This negates the field itself, so each call flips the sign of g.
-        g = g * -1;
+        // g is entered as a positive size and kept negative from here on, however often this runs.
+        g = -Mathf.Abs(g);
         // Solves Sy = Sx*tan(Ang) + g*t^2/2. With g 20 in the Inspector, radius 135, Sx 10 and Sy
         // 0, the arc takes 1 s and u is about 14.1. A negative root argument gives NaN.
         time_foc = Mathf.Sqrt(2 * (Sy - Sx * Mathf.Tan(Ang * Mathf.PI / 180)) / g);
@@ -69,6 +70,10 @@ public class mover : MonoBehaviour
 
     void Update()
     {
+        if (!start)
+        {
+            return;
+        }
         time_ += Time.deltaTime;
         if (time_ <= time_foc)
         {

@@ -26,7 +26,10 @@ public class objBar_ : MonoBehaviour {
 
         yield return www;
 
-		_uiImage.mainTexture = www.texture;
+		if (www.error == null)
+		{
+			_uiImage.mainTexture = www.texture;
+		}
 
 	}
 }

@@ -28,6 +28,12 @@ public class MissionTests
 				Assert.Contains (i, tier);
 			}
 			Assert.Equal (lines.Length, mission_.easymission.Count + mission_.normailmission.Count + mission_.hardmission.Count);
+			// A file saved with a newline at its end reads the same.
+			using (new ServicesTests.ResourceText ("mission", string.Join ("\n", lines) + "\n")) {
+				p.Launch (1, 1);
+			}
+			Assert.Equal (lines.Length, mission_.MissionDataList.Count);
+			p.NoExceptions ();
 		}
 	}
 

@@ -107,6 +107,18 @@ public class OtherTests
 			Assert.Equal (1, Count (p.Out, "PageType:PausePage"));
 			p.Do ("click _uibtm_home");
 			Assert.Contains ("FlurryAgent: session ended", p.Out);
+			// Started twice it takes the same arc; one never started stays put and keeps its callback.
+			mover twice = new GameObject ("twice").AddComponent<mover> ();
+			twice.myVector_ = m.myVector_;
+			twice.g = 20;
+			twice.radius = 135;
+			twice.Start_now ();
+			twice.Start_now ();
+			new GameObject ("idle").AddComponent<mover> ()._OnTimeOut = new EventDelegate (btm_click.bc, "Btm_onPause");
+			p.Do ("wait 0.5");
+			Assert.Equal (5f, twice.transform.position.x, 1);
+			Assert.Equal (2.5f, twice.transform.position.y, 1);
+			Assert.Equal (1, Count (p.Out, "PageType:PausePage"));
 			p.NoExceptions ();
 		}
 	}

@@ -145,6 +145,8 @@ public class RunTests
 			int row = manager.CountState;
 			p.Do ("wait 2");
 			Assert.Equal (row + 7, manager.CountState);
+			// Super jumps move the camera in 0.1 s, so it is already over the row reached.
+			Assert.Equal (manager._StateList [manager.CountState].transform.position.y, manager.mg.View.transform.position.y, 2);
 			Until (p, ItemType.Boom, () => Controller.Ctr.isDead);
 			Assert.Equal (0, UI.MyLive);
 			p.NoExceptions ();
@@ -248,7 +250,7 @@ public class RunRuleTests
 	[InlineData (0, 0, 1, 100, 0, "BallKicky BallKicky Null", 0, 0)]
 	[InlineData (0, 0, 1, 0, 100, "Boom Boom Null", 0, 0)]
 	[InlineData (100, 0, 1, 0, 0, "BallKicky Null Null", 1, 1)]
-	[InlineData (100, 100, 1, 100, 0, "Null Null Null", 1, 2)]
+	[InlineData (100, 100, 1, 100, 0, "BallKicky Null Null|Null Null Null", 1, 2)]
 	[InlineData (0, 0, int.MaxValue, 100, 0, "Coin Coin Coin", 0, 0)]
 	public void RowOddsAtTheirExtremes (int lost1, int lost2, int window, int coin, int boom, string items, int minMissing, int maxMissing)
 	{
@@ -258,7 +260,8 @@ public class RunRuleTests
 			manager.mg.InitState (30);
 			Assert.Equal (31, manager._StateList.Count);
 			foreach (State row in manager._StateList.Take (30)) {
-				Assert.Equal (items, string.Join (" ", row.stateObj.Select (b => b.Item.itemtype)));
+				// Items by the number of missing boxes: both lost rolls on one box leave a hazard slot.
+				Assert.Equal (items.Split ('|') [row.isCkilck.Count (c => !c) - minMissing], string.Join (" ", row.stateObj.Select (b => b.Item.itemtype)));
 				Assert.Equal (row.stateObj.Select (b => b.gameObject.activeSelf), row.isCkilck);
 				Assert.InRange (row.isCkilck.Count (c => !c), minMissing, maxMissing);
 			}

@@ -31,6 +31,7 @@ public class ServicesTests
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);
 			Assert.Contains ("label TextPlz", p.Show ());
+			FB_instan.FB.clickLoginGetFriend ();
 			p.Do ("click _uibtm_FACEBOOKLOGIN");
 			string board = p.Show ();
 			Assert.DoesNotContain ("_uibtm_FACEBOOKLOGIN", board);
@@ -50,6 +51,11 @@ public class ServicesTests
 			Assert.Contains ("page DeadPage", p.Show ());
 			p.Do ("click _uibtm_home");
 			Assert.Contains ("label _uiName: Alex Player\nlabel _uiPoint: 5", p.Show ());
+			// Each answer (two logins, a fetch after each and one per scene load, two posts) is handled once,
+			// however often login was tapped or the scene loaded.
+			p.Do ("click _uibtm_start", "click _uibtm_resume");
+			Die (p);
+			Assert.Equal (new[] { 2, 4, 2 }, new[] { "didLogin", "didGetFriendScores", "didUpdateScore" }.Select (k => Lines (p, k).Length));
 			p.NoExceptions ();
 		}
 	}
@@ -73,9 +79,13 @@ public class ServicesTests
 					p.Do ("click _uibtm_replay", "click _uibtm_resume");
 				}
 			}
-			p.Do ("click _uibtm_bonus", "click _uibtm_acceptSpecialAds");
+			// With the scene's own music instead of the SoundManager's, the ad mutes it, then gives it back.
+			Sound_ own = new GameObject ("own").AddComponent<Sound_> ();
+			own._list = Sound_.sound._list;
+			p.Do ("wait 0.1", "click _uibtm_bonus", "click _uibtm_acceptSpecialAds");
 			Assert.Contains ("Vungle: a 15 s video ad plays", p.Out);
 			Assert.Contains ("button _uibtm_getfinishSpecialAds", p.Show ());
+			Assert.False (own.Bgm.mute);
 			p.NoExceptions ();
 		}
 	}
@@ -332,7 +342,7 @@ public class ServicesTests
 	}
 
 	/// <summary>A text asset of the game's Resources replaced for one test, then put back as it was.</summary>
-	sealed class ResourceText : IDisposable
+	internal sealed class ResourceText : IDisposable
 	{
 		readonly string file;
 		readonly string saved;

@@ -167,6 +167,11 @@ namespace UnityEngine
 			return (float)Math.Atan (f);
 		}
 
+		public static float Abs (float f)
+		{
+			return Math.Abs (f);
+		}
+
 		public static float Sqrt (float f)
 		{
 			return (float)Math.Sqrt (f);

@@ -239,6 +239,11 @@ namespace UnityEngine
 			return Engine.StartCoroutine (this, routine);
 		}
 
+		public Coroutine StartCoroutine (string methodName)
+		{
+			return StartCoroutine ((IEnumerator)Engine.Call (this, methodName));
+		}
+
 		public void StopCoroutine (string methodName)
 		{
 			Engine.StopCoroutines (this, c => Engine.IteratorName (c.routine) == methodName);
