@@ -3,7 +3,7 @@ using Xunit;
 public class IntroTests
 {
 	[Fact]
-	public void Job1_MovieThenTapLoadsTheGame ()
+	public void MovieThenTapLoadsTheGame ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (0);

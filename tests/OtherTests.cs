@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19-21: scenery, the calls kept for other code, the inventory example.</summary>
+/// <summary>Scenery, the calls kept for other code, the inventory example.</summary>
 public class OtherTests
 {
 	static int Count (string text, string part)
@@ -26,7 +26,7 @@ public class OtherTests
 	}
 
 	[Fact]
-	public void Job19_TilesRecycledSkyScrollsCameraSized ()
+	public void TilesRecycledSkyScrollsCameraSized ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);
@@ -49,7 +49,7 @@ public class OtherTests
 	}
 
 	[Fact]
-	public void Job20_CallsForOtherCode ()
+	public void CallsForOtherCode ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);
@@ -124,7 +124,7 @@ public class OtherTests
 	}
 
 	[Fact]
-	public void Job21_InventoryEquipsAtStartAndAtRandom ()
+	public void InventoryEquipsAtStartAndAtRandom ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (3, 1);

@@ -43,7 +43,7 @@ public class PagesTests
 	const string Interstitial = "Chartboost: interstitial displayed at Default";
 
 	[Fact]
-	public void Job9_DeathOffersRebornThenCountsDownToDeadReviewAndAdPages ()
+	public void DeathOffersRebornThenCountsDownToDeadReviewAndAdPages ()
 	{
 		using (Play p = new Play ()) {
 			Run (p).Do ("w", "w", "e", "wait 1.5");
@@ -74,7 +74,7 @@ public class PagesTests
 	}
 
 	[Fact]
-	public void Job10_DeadPageBonusAdGivesTokenThenShareReplayHome ()
+	public void DeadPageBonusAdGivesTokenThenShareReplayHome ()
 	{
 		using (Play p = new Play ()) {
 			Run (p).Do ("w", "w", "e", "wait 1.5", "click reborn_close", "click _uibtm_fb", "click _uibtm_tw");
@@ -102,7 +102,7 @@ public class PagesTests
 	}
 
 	[Fact]
-	public void Job11_ReviewAcceptedAndRatedNeverAsksAgain ()
+	public void ReviewAcceptedAndRatedNeverAsksAgain ()
 	{
 		using (Play p = new Play ()) {
 			Run (p);
@@ -123,7 +123,7 @@ public class PagesTests
 	}
 
 	[Fact]
-	public void Job12_PauseAndBackgroundStopTheGameUntilResumed ()
+	public void PauseAndBackgroundStopTheGameUntilResumed ()
 	{
 		using (Play p = new Play ()) {
 			Run (p).Do ("w", "click btn_pause", "wait 3");
@@ -143,7 +143,7 @@ public class PagesTests
 	}
 
 	[Fact]
-	public void Job13_UpgradeBoughtWithTokensRaisesItsValue ()
+	public void UpgradeBoughtWithTokensRaisesItsValue ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 4).Do ("click _uibtm_menu");

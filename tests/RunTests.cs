@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2-8: start-up, start page, a run, items, lover, checkpoint, missions.</summary>
+/// <summary>Start-up, start page, a run, items, lover, checkpoint, missions.</summary>
 public class RunTests
 {
 	static readonly string[] keys = { "q", "w", "e" };
@@ -57,7 +57,7 @@ public class RunTests
 	static UIGAME UI { get { return manager.mg.UI; } }
 
 	[Fact]
-	public void Job2_FirstStartShowsTheTutorialLaterStartsShowTheStartPageAndPromo ()
+	public void FirstStartShowsTheTutorialLaterStartsShowTheStartPageAndPromo ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 1, played: false);
@@ -75,7 +75,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Job3_StartPageBestScoreSoundTogglesKeptMenuSwipeCreditsMoreApps ()
+	public void StartPageBestScoreSoundTogglesKeptMenuSwipeCreditsMoreApps ()
 	{
 		using (Play p = new Play ()) {
 			File.WriteAllText (p.Prefs, "{\"fristtime\":\"1\",\"TOPPOINT\":\"1234\"}");
@@ -107,7 +107,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Job4_RunShowsTheMissionBoardMovesByButtonsAndKeysAndFallsThroughAMissingLane ()
+	public void RunShowsTheMissionBoardMovesByButtonsAndKeysAndFallsThroughAMissingLane ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 4);
@@ -131,7 +131,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Job5_ItemsCoinHighScoreSpikeShieldSuperJumpBomb ()
+	public void ItemsCoinHighScoreSpikeShieldSuperJumpBomb ()
 	{
 		using (Play p = new Play ()) {
 			Run (p, 8, "{\"fristtime\":\"1\",\"TOPPOINT\":\"1\"}");
@@ -154,7 +154,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Job6_LoverAppearsAndIsCaughtForALifeAndPoints ()
+	public void LoverAppearsAndIsCaughtForALifeAndPoints ()
 	{
 		using (Play p = new Play ()) {
 			Run (p, 3).Do ("s");
@@ -172,7 +172,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Job7_CheckpointGivesABonusThenAHarderLongerWave ()
+	public void CheckpointGivesABonusThenAHarderLongerWave ()
 	{
 		using (Play p = new Play ()) {
 			Run (p, 3);
@@ -195,7 +195,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void Job8_MissionsCountedFinishedShownOnTheBoardsAndAllThreeGiveAToken ()
+	public void MissionsCountedFinishedShownOnTheBoardsAndAllThreeGiveAToken ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 38);

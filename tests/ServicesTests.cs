@@ -11,7 +11,7 @@ using Facebook.MiniJSON;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15-18 (Facebook, ads, notifications, settings) and the rules of those services.</summary>
+/// <summary>Facebook, ads, notifications and settings, and the rules of those services.</summary>
 public class ServicesTests
 {
 	static string[] Lines (Play p, string start)
@@ -26,7 +26,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void Job15_FacebookLoginBoardScorePostedAndFriendBeaten ()
+	public void FacebookLoginBoardScorePostedAndFriendBeaten ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);
@@ -61,7 +61,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void Job16_BannerPromoMoreAppsInterstitialAndRewardedAd ()
+	public void BannerPromoMoreAppsInterstitialAndRewardedAd ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);
@@ -91,7 +91,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void Job16_AdTestScreenShowsEachResult ()
+	public void AdTestScreenShowsEachResult ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (2);
@@ -113,7 +113,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void Job17_RemindersScheduledAndPushTokenPostedWithItsCookie ()
+	public void RemindersScheduledAndPushTokenPostedWithItsCookie ()
 	{
 		using (PushServer server = new PushServer ())
 		using (Play p = new Play ()) {
@@ -142,7 +142,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void Job18_SettingsFromConfigAndGameEditor ()
+	public void SettingsFromConfigAndGameEditor ()
 	{
 		using (Play p = new Play ()) {
 			p.Launch (1, 3);

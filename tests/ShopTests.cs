@@ -35,7 +35,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void Job14_ShopListsTheStoreProductsAndBuyingAnswersUnpaid ()
+	public void ShopListsTheStoreProductsAndBuyingAnswersUnpaid ()
 	{
 		using (Play p = new Play ()) {
 			string shop = OpenShop (p).Show ();
