@@ -184,8 +184,7 @@ public class mission_ : MonoBehaviour
 	public EventDelegate _OnFisnishMission;
 	public static MissionData Mission_finishNow;
 	/// <summary>
-	/// The hard-coded counter index in each case must match the MISSION_Keeper value stored in mk,
-	/// and the two are changed together. Keys with no case are never tracked or finished.
+	/// Keys with no case are never tracked or finished.
 	/// </summary>
 	public void CheckEvent ()
 	{
@@ -197,110 +196,110 @@ public class mission_ : MonoBehaviour
 			case "lover":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepMydear;
-					if (KeepCounts [15] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepMydear] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "star":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepStar;
-					if (KeepCounts [14] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepStar] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "jump":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSum;
-					if (KeepCounts [4] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSum] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "checkpoint":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepCheckpoint;
-					if (KeepCounts [19] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepCheckpoint] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "block_norm":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockNormal;
-					if (KeepCounts [0] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockNormal] >= m._value) { FinishMission (i); }
 					
 					break;
 				}
 			case "block_weak":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockLost;
-					if (KeepCounts [1] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockLost] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "block_what":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockRandom;
-					if (KeepCounts [2] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockRandom] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "block_strong":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockStone;
-					if (KeepCounts [3] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockStone] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "shield_collect":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepitemDef;
-					if (KeepCounts [20] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepitemDef] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "shield_use":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.getHitbyDef;
-					if (KeepCounts [26] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.getHitbyDef] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "power_collect":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepitemSuper;
-					if (KeepCounts [21] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepitemSuper] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "Jump_left":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSumL;
-					if (KeepCounts [7] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSumL] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "Jump_center":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSumC;
-					if (KeepCounts [6] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSumC] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "Jump_right":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSumR;
-					if (KeepCounts [5] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSumR] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "reborn":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.getReborn;
-					if (KeepCounts [27] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.getReborn] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "dead_spike":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepHitobs;
-					if (KeepCounts [16] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepHitobs] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "dead_drop":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepDropDead;
-					if (KeepCounts [18] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepDropDead] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "dead_bomb":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.keepBoomObs;
-					if (KeepCounts [17] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.keepBoomObs] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "final_score":
@@ -314,55 +313,55 @@ public class mission_ : MonoBehaviour
 			case "Jump_left_Con":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSumL_Con;
-					if (KeepCounts [12] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSumL_Con] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "Jump_center_Con":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSumC_Con;
-					if (KeepCounts [11] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSumC_Con] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "Jump_right_Con":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSumR_Con;
-					if (KeepCounts [10] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSumR_Con] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "Jump_shuffle":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSum_Shuffle;
-					if (KeepCounts [9] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSum_Shuffle] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "jump_safe":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.blockSum_Safe;
-					if (KeepCounts [8] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.blockSum_Safe] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "no_collect_star":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.nokeepStar;
-					if (KeepCounts [22] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.nokeepStar] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "no_collect_power":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.nokeepitemSuper;
-					if (KeepCounts [24] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.nokeepitemSuper] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "no_collect_shield":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.nokeepitemDef;
-					if (KeepCounts [23] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.nokeepitemDef] >= m._value) { FinishMission (i); }
 					break;
 				}
 			case "no_collect_item":
 				{
 					MissionActiveList[i].mk = MISSION_Keeper.nokeepitem;
-					if (KeepCounts [25] >= m._value) { FinishMission (i); }
+					if (KeepCounts [(int)MISSION_Keeper.nokeepitem] >= m._value) { FinishMission (i); }
 					break;
 				}
 			default:
