@@ -57,17 +57,17 @@ public class _Jumper : MonoBehaviour
                 currentTime += Time.deltaTime;
 
                 // สูตรคณิตศาสตร์คำนวน พิกัด ของ X, Y
-                float posY = u * Mathf.Cos(angle) * currentTime;
-                float posX = u * Mathf.Sin(angle) * currentTime + 0.5f * g * (currentTime * currentTime);
+                float posX = u * Mathf.Cos(angle) * currentTime;
+                float posY = u * Mathf.Sin(angle) * currentTime + 0.5f * g * (currentTime * currentTime);
 
                 //กำหนดพิกัดการกระโดดไป และ ตั้ง นิวพิกัดระหว่างทายให้ เหมือนจำลองท่าทางการกระโดด
-                this.gameObject.transform.position = new Vector3(startpost.x + posY, startpost.y + posX, this.gameObject.transform.position.z);
+                this.gameObject.transform.position = new Vector3(startpost.x + posX, startpost.y + posY, this.gameObject.transform.position.z);
             }else{
-                float posY = u * Mathf.Cos(angle) * time;
-                float posX = u * Mathf.Sin(angle) * time + 0.5f * g * (time * time);
+                float posX = u * Mathf.Cos(angle) * time;
+                float posY = u * Mathf.Sin(angle) * time + 0.5f * g * (time * time);
 
                 //แสดงว่า ด้ลอง จำลอง นั่นให้เสมือนจริง ณ พิกัด ถึงเป้าหมาย
-                this.gameObject.transform.position = new Vector3(startpost.x + posY, startpost.y + posX, this.gameObject.transform.position.z);
+                this.gameObject.transform.position = new Vector3(startpost.x + posX, startpost.y + posY, this.gameObject.transform.position.z);
 
 
                 //เพราะว่า หยูกมาถึงเป้าหมายแล้ว

@@ -12,16 +12,16 @@ public class gameset : MonoBehaviour
 	{
 		TextAsset _read = (TextAsset)Resources.Load( "Game_Editor" );
 		// Splits on '\n' only, so a trailing '\r' from CRLF files stays on the value.
-		string[] splitFileColumes = _read.text.Split('\n');
+		string[] splitFileLines = _read.text.Split('\n');
 		UnityEngine.Debug.Log(_read.text);
-		for (int i = 0; i < splitFileColumes.Length; i++)
+		for (int i = 0; i < splitFileLines.Length; i++)
 		{
-			string[] splitRawArrays = splitFileColumes[i].Split('#');
+			string[] splitRawArrays = splitFileLines[i].Split('#');
 			// Lines without '#' are skipped; any text after a second '#' is ignored.
 			if (splitRawArrays.Length < 2) { continue; }
-			string __filevalue_ = splitRawArrays[0];
+			string __key_ = splitRawArrays[0];
 			string __value_ = splitRawArrays[1];
-			PlayerPrefs.SetString(__filevalue_,__value_);
+			PlayerPrefs.SetString(__key_,__value_);
 		}
     }
 }

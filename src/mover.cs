@@ -22,8 +22,8 @@ public class mover : MonoBehaviour
     public EventDelegate _OnTimeOut;
 
     Vector3 posme;
-    float speed_horizontal;
-    float speed_vertical;
+    float displacement_horizontal;
+    float displacement_vertical;
     float Sx;            // the displacement in horizontal direction
     float Sy;            // the displacement in vertical direction
     float Ang;            // angle of projection
@@ -77,14 +77,13 @@ public class mover : MonoBehaviour
         time_ += Time.deltaTime;
         if (time_ <= time_foc)
         {
-            // Despite the names, these hold displacement since the start; the position is set
-            // absolutely from PostionStart each frame.
-            speed_horizontal = u * Mathf.Cos(Ang * Mathf.PI / 180) * time_;
+            // The position is set absolutely from PostionStart each frame.
+            displacement_horizontal = u * Mathf.Cos(Ang * Mathf.PI / 180) * time_;
             posme = gameObject.transform.position;
-            posme.x = PostionStart.x + speed_horizontal;
-            speed_vertical = u * Mathf.Sin(Ang * Mathf.PI / 180) * time_ + 0.5f * g * Mathf.Pow(time_, 2);
-            posme.y = PostionStart.y + speed_vertical;
-            this.transform.transform.position = posme;
+            posme.x = PostionStart.x + displacement_horizontal;
+            displacement_vertical = u * Mathf.Sin(Ang * Mathf.PI / 180) * time_ + 0.5f * g * Mathf.Pow(time_, 2);
+            posme.y = PostionStart.y + displacement_vertical;
+            this.transform.position = posme;
         }
         else
         {
