@@ -68,19 +68,19 @@ public class GameState_ : MonoBehaviour {
 
 	}
 	public static int getToppoint(){
-		int pp =PlayerPrefs.GetInt("TOPPOINT");
-		Debug.Log("TOP:"+pp);
-		return PlayerPrefs.GetInt("TOPPOINT");
+		int top =PlayerPrefs.GetInt("TOPPOINT");
+		Debug.Log("TOP:"+top);
+		return top;
 	}
 	public static bool CheckToppoint(){
 		Debug.Log("pointnow:"+Point);
 		bool  isnew =false;
-		int pp =PlayerPrefs.GetInt("TOPPOINT");
-		Debug.Log("TOP:"+pp);
-		if(Point >pp)
+		int top =PlayerPrefs.GetInt("TOPPOINT");
+		Debug.Log("TOP:"+top);
+		if(Point >top)
 		{
-			pp =Point;
-			PlayerPrefs.SetInt("TOPPOINT",pp);
+			top =Point;
+			PlayerPrefs.SetInt("TOPPOINT",top);
 			isnew =true;
 		}
 		

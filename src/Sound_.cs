@@ -35,7 +35,7 @@ public class Sound_ : MonoBehaviour
     /// </summary>
     private float defSound;
 
-    private SoundManager s;
+    private SoundManager soundManager;
 
     public static Sound_ sound = null;
     public void Play(AudioClip Clip)
@@ -61,11 +61,11 @@ public class Sound_ : MonoBehaviour
                 _BGMset = 0.5f;
             }
             defSound = _BGMset;
-            s = SoundManager.soundManager;
-            s.BGMVolume = _BGMset;
-            s.name = "SoundBgm_Continue";
+            soundManager = SoundManager.soundManager;
+            soundManager.BGMVolume = _BGMset;
+            soundManager.name = "SoundBgm_Continue";
             SoundManager.PlayBGM();
-            Bgm = s.GetComponent<AudioSource>();
+            Bgm = soundManager.GetComponent<AudioSource>();
         }
         else
         {
@@ -78,14 +78,14 @@ public class Sound_ : MonoBehaviour
         }
     }
     /// <summary>
-    /// s is assigned only in the continue branch of PlayBGM; without it the local Bgm source is
-    /// muted, and unmuted back to the BGM switch.
+    /// soundManager is assigned only in the continue branch of PlayBGM; without it the local Bgm
+    /// source is muted, and unmuted back to the BGM switch.
     /// </summary>
     public void muteBGsound()
     {
         if (isUseSoundBGM_Continue)
         {
-            s.BGMVolume = 0;
+            soundManager.BGMVolume = 0;
         }
         else
         {
@@ -96,7 +96,7 @@ public class Sound_ : MonoBehaviour
     {
         if (isUseSoundBGM_Continue)
         {
-            s.BGMVolume = defSound;
+            soundManager.BGMVolume = defSound;
         }
         else
         {
@@ -179,7 +179,7 @@ public class Sound_ : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("bgm") == 0)
         {
-            isPlaySoundBGM = true; ;
+            isPlaySoundBGM = true;
             sound.PlayBGM(true);
         }
         else

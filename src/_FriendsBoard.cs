@@ -24,12 +24,12 @@ public class _FriendsBoard : MonoBehaviour {
 				}
 				bgColor = !bgColor;
 					
-				GameObject cc = Instantiate(prefabs_objbar , Vector3.zero , Quaternion.identity) as GameObject;
-				cc.transform.parent = grid.transform;
-				cc.transform.localScale = Vector3.one;
-				cc.transform.localPosition = Vector3.zero;
+				GameObject bar = Instantiate(prefabs_objbar , Vector3.zero , Quaternion.identity) as GameObject;
+				bar.transform.parent = grid.transform;
+				bar.transform.localScale = Vector3.one;
+				bar.transform.localPosition = Vector3.zero;
 				
-				cc.GetComponent<objBar_>().Init(FB_instan._fbDatalist[i].id , FB_instan._fbDatalist[i].name, FB_instan._fbDatalist[i].score,  FB_instan._fbDatalist[i].image_profile, _bg[bg]);
+				bar.GetComponent<objBar_>().Init(FB_instan._fbDatalist[i].id , FB_instan._fbDatalist[i].name, FB_instan._fbDatalist[i].score,  FB_instan._fbDatalist[i].image_profile, _bg[bg]);
 					
 			}
 			grid.repositionNow = true;

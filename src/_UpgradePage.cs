@@ -47,22 +47,22 @@ public class _UpgradePage : MonoBehaviour {
 			
 			
 			
-			GameObject tt = gen(_strData, SaveType_);
+			gen(_strData, SaveType_);
 			
 		}
 		
 	}
 	
 	private GameObject gen(string data, SaveType st) {
- 		GameObject cc = Instantiate(prefabs_bar) as GameObject;
-		cc.transform.parent = grid.transform; 
-		cc.transform.position = Vector3.zero;
-		cc.transform.localScale = Vector3.one;
+ 		GameObject bar = Instantiate(prefabs_bar) as GameObject;
+		bar.transform.parent = grid.transform; 
+		bar.transform.position = Vector3.zero;
+		bar.transform.localScale = Vector3.one;
 				
-		cc.GetComponent<UpgradeObj>().init(data, st, this);
+		bar.GetComponent<UpgradeObj>().init(data, st, this);
         grid.repositionNow = true;
 		
-		return cc;
+		return bar;
 	}
 	
 	
@@ -82,11 +82,8 @@ public class _UpgradePage : MonoBehaviour {
 	}
 	
 	private void refeshAll() {
-		int jjj = grid.transform.childCount;
-		
-		for (int i = 0; i < jjj; i++) {
-			UpgradeObj aa = grid.transform.GetChild(i).gameObject.GetComponent<UpgradeObj>();
-			aa.refeshBtm();
+		for (int i = 0; i < grid.transform.childCount; i++) {
+			grid.transform.GetChild(i).gameObject.GetComponent<UpgradeObj>().refeshBtm();
 		}
 	}
 	public void close() {
