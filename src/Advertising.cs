@@ -26,7 +26,7 @@ public class Advertising : MonoBehaviour {
 		get {
 			if(_instance == null) {
 				GameObject go = new GameObject();
-				_instance = go.AddComponent<Advertising>() as Advertising;
+				_instance = go.AddComponent<Advertising>();
 				DontDestroyOnLoad(go);
 				_instance.Init();
 			}
@@ -36,8 +36,7 @@ public class Advertising : MonoBehaviour {
 
 	public static Advertising Instance () {
 		if(instance == null) {
-			Advertising instance = Advertising.instance;
-			return instance;
+			return Advertising.instance;
 		}
 		return instance;
 	}

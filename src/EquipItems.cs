@@ -24,7 +24,7 @@ public class EquipItems : MonoBehaviour
 				if (baseItem != null)
 				{
 					InvGameItem item = new InvGameItem(id, baseItem);
-					item.quality = (InvGameItem.Quality)Random.Range((int)0, (int)maxQuality);
+					item.quality = (InvGameItem.Quality)Random.Range(0, maxQuality);
 					item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 					equip.Equip(item);
 				}

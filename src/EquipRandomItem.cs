@@ -24,7 +24,7 @@ public class EquipRandomItem : MonoBehaviour
 		InvBaseItem baseItem = items[index];
 		InvGameItem item = new InvGameItem(index, baseItem);
 		// Random.Range with ints excludes the maximum, so quality is 0..11.
-		item.quality = (InvGameItem.Quality)Random.Range(0, (int)maxQuality);
+		item.quality = (InvGameItem.Quality)Random.Range(0, maxQuality);
 		item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 		equipment.Equip(item);
 	}

@@ -9,7 +9,7 @@ public class ScreenSetup : MonoBehaviour
     {
         // Size is 15 * (1 + height/width), so a 1080x1920 portrait screen gives about 41.7.
         float maxHeiteSize = 15f;
-        float rate = ((float)Screen.height / (float)Screen.width);
+        float rate = ((float)Screen.height / Screen.width);
         float testSize = maxHeiteSize * rate;
         maxHeiteSize += testSize;
         Cam.orthographicSize = maxHeiteSize;

@@ -168,7 +168,7 @@ public class UIGAME : MonoBehaviour {
 	public void MessageGame( string text ,  messagetype mt){
 		if(finishbar != null)
         Destroy(finishbar);
-		finishbar = (GameObject)Instantiate(Prefabs_MissionTranFinish_) as GameObject;
+		finishbar = Instantiate(Prefabs_MissionTranFinish_) as GameObject;
 		finishbar.transform.parent = MissionTranFinish_.transform; 
 		finishbar.transform.localPosition = Vector3.zero;
 		finishbar.transform.localScale = Vector3.one;
@@ -208,7 +208,7 @@ public class UIGAME : MonoBehaviour {
 
     public void StartBonusToken(float time)
     {
-        GameObject _bonustoken = (GameObject)Instantiate(prefabs_Bonustoken) as GameObject;
+        GameObject _bonustoken = Instantiate(prefabs_Bonustoken) as GameObject;
         _bonustoken.transform.parent = gameObject.transform;
         _bonustoken.transform.localPosition = Vector3.zero;
         _bonustoken.transform.localScale = Vector3.one;

@@ -425,7 +425,7 @@ public class manager : MonoBehaviour
 			postF = _StateList [CountState].gameObject.transform.position.y;
 			postF -= 4;
 		}
-		Vector3 post = Vector3.zero;;
+		Vector3 post = Vector3.zero;
 		if (Random.Range (0, 2) == 0) {
 			post = new Vector3 (-10, postF, 0);
 		} else {
